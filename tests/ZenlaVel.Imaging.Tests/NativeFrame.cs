@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using ZenlaVel;
 
 namespace ZenlaVel.Imaging.Tests {
   /// <summary>
@@ -22,7 +21,7 @@ namespace ZenlaVel.Imaging.Tests {
         Image.dead_pixel_info.is_initialized = 1;
         Image.dead_pixel_info.num_dead_pixels = (ushort)deadPixelIndexes.Length;
         Image.dead_pixel_info.list_max_size = (ushort)deadPixelIndexes.Length;
-        Image.dead_pixel_info.dead_pixels_index_list = Marshal.AllocHGlobal(sizeof(ushort) * Math.Max(1, deadPixelIndexes.Length));
+        Image.dead_pixel_info.dead_pixels_index_list = Marshal.AllocHGlobal(sizeof(ushort) * deadPixelIndexes.Length);
         var list = (ushort*)Image.dead_pixel_info.dead_pixels_index_list;
         for (int i = 0; i < deadPixelIndexes.Length; ++i) list[i] = deadPixelIndexes[i];
       }

@@ -8,7 +8,7 @@ namespace ZenlaVel
     public struct DravolixFrameFormat
     {
       public short width;
-      public short @height;
+      public short height;
       public short ppi;
       public sbyte bits_per_pixels;
       public sbyte channels;

@@ -75,7 +75,7 @@ namespace ZenlaVel.Imaging {
     /// A null pointer throws here, before the chained constructor reads any field.
     /// </summary>
     private static unsafe DravolixImage DereferenceDravolixImage(DravolixImage* dravolixImage) {
-      if ((IntPtr)dravolixImage == IntPtr.Zero) throw new ArgumentNullException("dravolixImage");
+      if (dravolixImage == null) throw new ArgumentNullException("dravolixImage");
       return *dravolixImage;
     }
 

@@ -26,8 +26,7 @@ namespace ZenlaVel.Imaging {
 
     public override bool Equals(object o) {
       if (!(o is DravolixColor)) return false;
-      var color = (DravolixColor)o;
-      return Equals(color);
+      return Equals((DravolixColor)o);
     }
 
     public bool Equals(DravolixColor color) {

@@ -28,15 +28,15 @@ namespace ZenlaVel.Imaging.MetaData {
     /// updated, not replaced.
     /// </summary>
     public void Crop(int left, int top, int width, int height) {
-      var temp = new List<Point>();
+      var croppedLocations = new List<Point>();
       foreach (var point in Locations) {
         if (point.X >= left && point.X < left + width && point.Y >= top && point.Y < top + height) {
-          temp.Add(new Point(point.X - left, point.Y - top));
+          croppedLocations.Add(new Point(point.X - left, point.Y - top));
         }
       }
 
       Locations.Clear();
-      foreach (var point in temp) {
+      foreach (var point in croppedLocations) {
         Locations.Add(point);
       }
     }
@@ -73,8 +73,7 @@ namespace ZenlaVel.Imaging.MetaData {
         var ptr = (ushort*)nativeDeadPixelInfo.dead_pixels_index_list.ToPointer();
         for (int i = 0; i < count; ++i) {
           // Index is X plus width times Y, truncated to 16 bits; x 10, y 2 at width 160 gives 330.
-          var address = (ushort)(Locations[i].X + bitmapWidth * Locations[i].Y);
-          ptr[i] = address;
+          ptr[i] = (ushort)(Locations[i].X + bitmapWidth * Locations[i].Y);
         }
       }
 
